@@ -1,3 +1,4 @@
+using AudioManager = KanKikuchi.AudioManager;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

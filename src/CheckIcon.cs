@@ -1,3 +1,4 @@
+using AudioManager = KanKikuchi.AudioManager;
 using UnityEngine;
 using UnityEngine.UI;
 using KanKikuchi.AudioManager;

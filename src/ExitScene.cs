@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using KanKikuchi.AudioManager;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// A trigger that fades to black, loads sceneToLoad and places the player at px, py, pz. It can be
