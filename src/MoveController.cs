@@ -16,6 +16,15 @@ public class MoveController : MonoBehaviour
     /// </summary>
     public static bool isRunningM;
 
+    /// <summary>
+    /// The player outlives scene loads: exits move it right after a load, and Continue spawns it
+    /// before fading to the saved scene.
+    /// </summary>
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
     // Start is called before the first frame update
     void Start()
     {

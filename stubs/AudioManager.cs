@@ -37,7 +37,7 @@ namespace KanKikuchi.AudioManager
         public void Play(string audioPath, float volumeRate = 1, float delay = 0, float pitch = 1, bool isLoop = false, bool allowsDuplicate = false)
         {
             if (delay > 0) StartCoroutine(PlayLater(audioPath, volumeRate, delay, pitch, allowsDuplicate));
-            else Start(audioPath, volumeRate, pitch, allowsDuplicate);
+            else Begin(audioPath, volumeRate, pitch, allowsDuplicate);
         }
 
         public void Stop()
@@ -51,14 +51,14 @@ namespace KanKikuchi.AudioManager
         /// <summary>Raises the clip's volume from 0 over the duration, starting it if it is not playing.</summary>
         public void FadeIn(string audioPath, float duration)
         {
-            AudioSource source = sources.FirstOrDefault(s => s.isPlaying && s.clip.name == ClipName(audioPath)) ?? Start(audioPath, 1, 1, false);
+            AudioSource source = sources.FirstOrDefault(s => s.isPlaying && s.clip.name == ClipName(audioPath)) ?? Begin(audioPath, 1, 1, false);
             StartCoroutine(RaiseVolume(source, source.volume, duration));
         }
 
         IEnumerator PlayLater(string audioPath, float volumeRate, float delay, float pitch, bool allowsDuplicate)
         {
             yield return new WaitForSeconds(delay);
-            Start(audioPath, volumeRate, pitch, allowsDuplicate);
+            Begin(audioPath, volumeRate, pitch, allowsDuplicate);
         }
 
         IEnumerator RaiseVolume(AudioSource source, float volume, float duration)
@@ -71,7 +71,7 @@ namespace KanKikuchi.AudioManager
             source.volume = volume;
         }
 
-        AudioSource Start(string audioPath, float volumeRate, float pitch, bool allowsDuplicate)
+        AudioSource Begin(string audioPath, float volumeRate, float pitch, bool allowsDuplicate)
         {
             if (OneAtATime && !allowsDuplicate) Stop();
             AudioSource source = sources.FirstOrDefault(s => !s.isPlaying);

@@ -16,12 +16,25 @@ public abstract class GameTest
 {
     protected GameTest()
     {
+        Restart();
+        if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
+    }
+
+    /// <summary>A new run of the program: an empty world and the game's static state cleared; the save stays.</summary>
+    protected static void Restart()
+    {
         Host.Clear();
         foreach (Type type in typeof(EventAutoC).Assembly.GetTypes())
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!field.IsLiteral && !field.IsInitOnly && !type.ContainsGenericParameters)
+                if (!field.IsLiteral && !field.IsInitOnly)
                     field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-        if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
+    }
+
+    /// <summary>Loads a scene with nothing in it, as the scene a test then builds.</summary>
+    protected static void Load(string scene)
+    {
+        SceneManager.LoadScene(scene);
+        Host.Frames(1);
     }
 
     protected static void Seconds(float seconds) => Host.Frames((int)Math.Round(seconds * 50));
