@@ -45,7 +45,7 @@ namespace UnityEngine
             _ => true,
         };
 
-        /// <summary>Runs to the next yield; a nested IEnumerator runs to its end before its caller goes on.</summary>
+        /// <summary>Runs to the next yield that waits; a nested IEnumerator runs to its end before its caller goes on.</summary>
         internal void Step()
         {
             steppedFrame = Host.frame;
@@ -67,7 +67,8 @@ namespace UnityEngine
                 }
                 wait = top.Current;
                 if (wait is WaitForSeconds w) until = Time.time + w.seconds;
-                return;
+                // WaitUntil and WaitWhile are checked at once, as Unity runs them as nested routines.
+                if (!((wait is WaitUntil || wait is WaitWhile) && Ready)) return;
             }
         }
     }
