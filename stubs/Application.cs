@@ -14,7 +14,7 @@ namespace UnityEngine
         public static void Quit() => quitting?.Invoke();
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, Windowed }
 
     public static class Screen
     {

@@ -144,6 +144,7 @@ namespace UnityEngine
                 for (Type type = component.GetType(); type != typeof(Component); type = type.BaseType)
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         field.SetValue(clone, field.GetValue(component));
+                if (clone is MonoBehaviour behaviour) behaviour.awoken = behaviour.started = false;
             }
             foreach (Transform child in transform.children) child.gameObject.Copy(copy.transform);
             return copy;
@@ -154,7 +155,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public bool CompareTag(string tag) => gameObject.tag == tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
@@ -164,7 +165,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 position;
-        public Transform parent { get; private set; }
+        internal Transform parent { get; private set; }
         internal readonly List<Transform> children = new List<Transform>();
 
         public void SetParent(Transform newParent)
