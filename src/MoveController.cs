@@ -11,6 +11,7 @@ public class MoveController : MonoBehaviour
     private float SPEED = 1;
     private Rigidbody2D rigidBody;
     private Vector2 inputAxis;
+    private Animator animator;
     /// <summary>
     /// This is static, so the running toggle carries over between scenes and object instances.
     /// </summary>
@@ -29,6 +30,7 @@ public class MoveController : MonoBehaviour
     void Start()
     {
         rigidBody = GetComponent<Rigidbody2D>();
+        animator = GetComponent<Animator>();
     }
 
     // Update is called once per frame
@@ -43,6 +45,8 @@ public class MoveController : MonoBehaviour
             { 
                 isRunningM = !isRunningM;
             }
+            // FootSteps reads running from the Animator's "run"; a freeze sets it false until the next free frame.
+            animator.SetBool("run", isRunningM);
         }
     }
 

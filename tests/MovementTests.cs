@@ -54,10 +54,11 @@ public class MovementTests : GameTest
         Assert.True(steps.isPlaying);
         Assert.Equal(1f, steps.pitch);
         steps.Stop();
-        steps.GetComponent<Animator>().SetBool("run", true);
-        Host.Frames(2);
+        Press(KeyCode.LeftShift);
         Assert.False(steps.isPlaying);
         Assert.Equal(1.5f, steps.pitch);
+        Press(KeyCode.LeftShift);
+        Assert.Equal(1f, steps.pitch);
         Host.Release(KeyCode.LeftArrow);
         Host.Frames(1);
         Host.Hold(KeyCode.D);
