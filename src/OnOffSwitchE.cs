@@ -389,6 +389,8 @@ public class OnOffSwitchE : MonoBehaviour
             // Disabling the counter stops TimeCounter.gameover from turning true during the fade.
             timeCounter.enabled = false;
             currentCursorS = 0;
+            // menuNow is static and outlives the scene, so it is reset here as on a timeout.
+            OpenInventory.menuNow = 0;
             Initiate.Fade("LastElevator",Color.black, 1f);
         }
         else if(TimeCounter.gameover == true && keyCount != 8)

@@ -70,8 +70,12 @@ public class PlayerChaser : MonoBehaviour
                 tmp++;
             }
 
-            BGMManager.Instance.Stop();
-            BGMManager.Instance.Play(BGMPath.CHASER);
+            // The chase track starts once; playing it again each physics step would restart it.
+            if(!BGMManager.Instance.GetCurrentAudioNames().Contains("chaser"))
+            {
+                BGMManager.Instance.Stop();
+                BGMManager.Instance.Play(BGMPath.CHASER);
+            }
 
             if(endWait == false)
             {

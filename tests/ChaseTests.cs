@@ -39,7 +39,9 @@ public class ChaseTests : GameTest
         Assert.Equal((false, 100f), (chaser.GetComponent<SpriteRenderer>().enabled, chaser.transform.position.x));
         Assert.Equal((false, true, true), (menu.enabled, thing.exist, thing.danger));
         Assert.Equal(new[] { "chaser" }, Music);
+        AudioClip track = BGMManager.Instance.GetComponent<AudioSource>().clip;
         Seconds(0.2f);
+        Assert.Same(track, BGMManager.Instance.GetComponent<AudioSource>().clip);
         Assert.True(chaser.GetComponent<SpriteRenderer>().enabled);
         Assert.InRange(chaser.transform.position.x, 95f, 99.9f);
         Seconds(1);
@@ -130,7 +132,7 @@ public class ChaseTests : GameTest
         Press(KeyCode.Return);
         Assert.Equal(new[] { 2, 3, 4, 5, 6, 7, 9 }, Enumerable.Range(0, 10).Where(i => keys[i].enabled));
         Seconds(1.1f);
-        Assert.Equal("LastElevator", Scene);
+        Assert.Equal(("LastElevator", 0), (Scene, OpenInventory.menuNow));
     }
 
     [Fact]
