@@ -29,7 +29,7 @@ public class ChoiceSelector : MonoBehaviour
 		audioSource = GetComponent<AudioSource>();
 
         // if dreaming more than once, increase intStory by 1300
-        if (EventAutoC.story >= 23) // if save is at or after 7F holes
+        if (EventAutoC.story >= 23 && EventAutoC.story < 1300) // if save is at or after 7F holes and not shifted yet
         {
             // Every save point from 23 upward is shifted by 1300 so the dream branch can tell it
             // apart. For example, 23 becomes 1323, which is treated as 1F. Only the listed sums
@@ -71,8 +71,7 @@ public class ChoiceSelector : MonoBehaviour
                 ES3.Save<string>("MapScene", "ElvRoom");
                 ES3.Save<int>("NowFloor", 8);
             }
-            // This persists the shifted value. As a result, entering this menu again adds a
-            // further 1300 on top of an already shifted story.
+            // This persists the shifted value. A story already shifted is left as it is.
             ES3.Save<int>("IntStory", EventAutoC.story); // save story int
         }
 

@@ -166,5 +166,7 @@ public class TitleTests : GameTest
         Assert.Equal(("1FLadies", 1323, 1), (Scene, EventAutoC.story, ReExitScene.numFloor));
         Assert.Equal(220f, GameObject.FindWithTag("Player").transform.position.x);
         Assert.False(ChoiceSelector.loadback);
+        Title();
+        Assert.Equal((1323, 1323), (EventAutoC.story, ES3.Load<int>("IntStory")));
     }
 }
