@@ -12,6 +12,7 @@ public class ActionKey : MonoBehaviour {
   private const int CODE_LENGTH = 1;
 
   private bool isContactedA = false;  // アクションを実行中フラグ
+  private static ActionKey contactedA;  // プレイヤーが接触中のActionKey（番号はこれが受け取る）
 
   // サクセスアクションフラグ
   private bool actionNow = false;
@@ -51,10 +52,16 @@ public class ActionKey : MonoBehaviour {
   /// </summary>
   private void OnTriggerEnter2D (Collider2D collider) {  // 当たり判定
     isContactedA = collider.gameObject.tag.Equals ("Player");  // プレイヤー
+    if (isContactedA) {
+      contactedA = this;
+    }
   }
 
   private void OnTriggerExit2D (Collider2D collider) {  // 当たり判定
-    isContactedA = !collider.gameObject.tag.Equals ("Player");  // プレイヤー
+    isContactedA = isContactedA && !collider.gameObject.tag.Equals ("Player");  // プレイヤー
+    if (collider.gameObject.tag.Equals ("Player") && contactedA == this) {
+      contactedA = null;
+    }
   }
 
   private void Update () {
@@ -75,7 +82,8 @@ public class ActionKey : MonoBehaviour {
         existCheck = 0;
         exist = true;
     }
-    if (SoldierController.IsShooting == false && actionNow == false) {
+    // While the player touches another ActionKey, that one takes the digits.
+    if (SoldierController.IsShooting == false && actionNow == false && (contactedA == null || contactedA == this)) {
       // Only digits from this frame's typed text are kept; other keys are dropped.
       foreach(var character in Input.inputString) {
         if(character >= '0' && character <= '9') {

@@ -38,7 +38,7 @@ public class CheckIcon : MonoBehaviour {
       rd.enabled = false;
       isActiveIcon = false;
     }
-    isContactedI = !collider.gameObject.tag.Equals ("Player");  // プレイヤー
+    isContactedI = isContactedI && !collider.gameObject.tag.Equals ("Player");  // プレイヤー
   }
 
   private void FixedUpdate () {

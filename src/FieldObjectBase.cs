@@ -61,9 +61,8 @@ public abstract class FieldObjectBase : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collider)
     {
-        // Exiting with a non-player collider sets contact true, so contact follows whichever
-        // collider left last.
-        isContacted = !collider.gameObject.tag.Equals("Player");
+        // Only the player leaving clears contact.
+        isContacted = isContacted && !collider.gameObject.tag.Equals("Player");
     }
 
     private void FixedUpdate()

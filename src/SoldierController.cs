@@ -138,15 +138,21 @@ public class SoldierController : MonoBehaviour //落ちた骨によるor石器�
         IsShooting = false; //戦闘終わり
         //動作条件
         gaugeCur++; //ゲージの残量
-        animGau.SetInteger("gaugenum",gaugeCur); //ゲージ反映
+        if(gauge != null) //ゲージが存在すれば反映
+        {
+            animGau.SetInteger("gaugenum",gaugeCur); //ゲージ反映
+        }
         // The third hit ends the battle, clears the gauge for the next battle and advances the
         // story.
         if(gaugeCur == 3)
         {
             TurnTheFan.inBattle = false;
             holdOn = false;
-            gauge.SetActive(false);
-            animGau.SetInteger("gaugenum",0);
+            if(gauge != null)
+            {
+                gauge.SetActive(false);
+                animGau.SetInteger("gaugenum",0);
+            }
             gaugeCur = 0; //初期化。2回目以降の戦争に対応
             EventAutoC.story++; //２回目以降は，戦闘終了時に，次の条件パッチへ
             OpenInventory.menuNow=0; //インベントリ開ける
@@ -179,8 +185,11 @@ public class SoldierController : MonoBehaviour //落ちた骨によるor石器�
         gaugeCur =0; //初期化。被弾が増えるため
         yield return new WaitForSeconds(2.0f);
         Debug.Log("ゲームオーバー・オートロード処理");
-        gauge.SetActive(false); //被弾ゲージ非表示
-        animGau.SetInteger("gaugenum",0); //初期化。アニメーションで非表示になった
+        if(gauge != null)
+        {
+            gauge.SetActive(false); //被弾ゲージ非表示
+            animGau.SetInteger("gaugenum",0); //初期化。アニメーションで非表示になった
+        }
         TurnTheFan.inBattle = false;
         // Cleared at the end so Update can start Die again in a later battle.
         isDying = false; //二重死亡防止

@@ -24,7 +24,7 @@ public class TurnTheFan : MonoBehaviour
 	}
 	private void OnTriggerExit2D(Collider2D collider)
 	{
-		isContactedF = !collider.gameObject.tag.Equals("Player");
+		isContactedF = isContactedF && !collider.gameObject.tag.Equals("Player");
 	}
     void FixedUpdate()
 	{

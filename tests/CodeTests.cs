@@ -67,9 +67,13 @@ public class CodeTests : GameTest
         Assert.Equal("21", RegisterKey.correctCode);
     }
 
+    ActionKey far;
+
+    /// <summary>An ActionKey the player touches, after one the player is away from.</summary>
     ActionKey Thing(bool touching = true, MessageController field = null)
     {
         (RegisterKey.correctCodeOne, RegisterKey.correctCodeTwo) = ("4", "7");
+        far = Make<ActionKey>("Far", "endEventA", 100);
         ActionKey thing = Make<ActionKey>("Thing", "endEventA", 100, "fieldObjectBase", field);
         Host.Frames(1);
         if (touching) Enter(thing, player);
@@ -87,6 +91,7 @@ public class CodeTests : GameTest
         Assert.Equal((17, 0), (EventAutoC.story, OpenInventory.menuNow));
         Assert.Contains("mirageface", Sounds);
         Enter(thing, player, "OnTriggerExit2D");
+        Enter(far, new GameObject("Rock").AddComponent<Collider2D>().gameObject, "OnTriggerExit2D");
         Press(KeyCode.Alpha4, 0.1f);
         Assert.Equal((17, 0), (EventAutoC.story, OpenInventory.menuNow));
         Assert.Contains("exitmenu", Sounds);
@@ -155,7 +160,7 @@ public class CodeTests : GameTest
     GameObject gauge;
     SpriteRenderer boss;
 
-    SoldierController Battle()
+    SoldierController Battle(bool withGauge = true)
     {
         (TurnTheFan.inBattle, FlashLightController.turnOnFl, EventAutoC.story) = (true, true, 50);
         (RegisterKey.checkInputMode, RegisterKey.correctCode) = (1, "47");
@@ -167,7 +172,7 @@ public class CodeTests : GameTest
         gauge.AddComponent<Animator>();
         gauge.SetActive(false);
         SoldierController bones = Make<SoldierController>("Bones");
-        bones.gauge = gauge;
+        bones.gauge = withGauge ? gauge : null;
         RegisterKey register = Register(bones.gameObject);
         Make<VsEnemy>("Enemy", "registerKey", register);
         Host.Frames(1);
@@ -202,6 +207,16 @@ public class CodeTests : GameTest
     }
 
     [Fact]
+    public void WithoutAGaugeThreeRightCodesStillEndTheBattle()
+    {
+        Battle(false);
+        Attack(KeyCode.Alpha4, KeyCode.Alpha7);
+        Attack(KeyCode.Alpha4, KeyCode.Alpha7);
+        Attack(KeyCode.Alpha4, KeyCode.Alpha7);
+        Assert.Equal((false, false, 51, 0), (TurnTheFan.inBattle, SoldierController.holdOn, EventAutoC.story, OpenInventory.menuNow));
+    }
+
+    [Fact]
     public void AWrongCodeMissesAndLetsThePlayerTryAgain()
     {
         Battle();
@@ -214,10 +229,12 @@ public class CodeTests : GameTest
         Assert.Equal(1, SoldierController.gaugeCur);
     }
 
-    [Fact]
-    public void BeingDamagedPlaysTheDeathAndEndsTheBattle()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void BeingDamagedPlaysTheDeathAndEndsTheBattle(bool withGauge)
     {
-        Battle();
+        Battle(withGauge);
         Attack(KeyCode.Alpha4, KeyCode.Alpha7);
         SoldierController.isDamaged = true;
         Seconds(1.1f);

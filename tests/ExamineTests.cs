@@ -112,6 +112,8 @@ public class ExamineTests : GameTest
         Assert.True(icon.enabled);
         Assert.Single(Sounds, "cursor");
         Enter(check, player, "OnTriggerExit2D");
+        Enter(check, new GameObject("Rock").AddComponent<Collider2D>().gameObject, "OnTriggerExit2D");
+        Host.Frames(1);
         Assert.False(icon.enabled);
         Enter(check, player);
         Host.Frames(1);
