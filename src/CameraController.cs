@@ -34,7 +34,7 @@ public class CameraController : MonoBehaviour {  // カメラの遠さ
 
     // Horizontal range is -160 to 160; a player at x = 200 leaves the camera at 160.
     float x = Mathf.Clamp (player.transform.position.x, minX, maxX);  // プレイヤーと連動
-    float y = Mathf.Clamp (player.transform.position.x, minY, maxY);  // プレイヤーと連動
+    float y = Mathf.Clamp (player.transform.position.y, minY, maxY);  // プレイヤーと連動
     transform.position = new Vector3 (x, y, transform.position.z);  // プレイヤーが限界値になったら止める
   }
 }

@@ -294,17 +294,16 @@ public class EventDialogManager : MonoBehaviour
 						{
 							if (dialogEntry[i].movex == 0 && dialogEntry[i].movey == 0)
 							{
-								// A row with zero movement shrinks moveTime to 0.1 for this and
-								// every later move on this manager.
+								// A row with zero movement shrinks moveTime to 0.1 for this move
+								// only.
 								moveTime = 0.1f;
 							}
-							// X moves linearly with t, while Y jumps straight to the full movey.
-							// Example: movex 4 at t 0.5 gives +2 in x. The move after the loop
-							// snaps exactly to the end point.
+							// X and Y move linearly with t. Example: movex 4 at t 0.5 gives +2
+							// in x. The move after the loop snaps exactly to the end point.
 							float t = elapsedTime / moveTime;
 
 							// moveamount with t
-							Vector2 targetPosition = currentPosition + new Vector2(dialogEntry[i].movex * t, dialogEntry[i].movey);
+							Vector2 targetPosition = currentPosition + new Vector2(dialogEntry[i].movex * t, dialogEntry[i].movey * t);
 
 							// move the Rigidbody2D object to the target position
 							rb.MovePosition(targetPosition);
@@ -326,6 +325,7 @@ public class EventDialogManager : MonoBehaviour
 						}
 						// move the Rigidbody2D object to the target position
 						rb.MovePosition(currentPosition + new Vector2(dialogEntry[i].movex, dialogEntry[i].movey));
+						moveTime = 2.0f;
 					}
 					else if (dialogEntry[i].Anim == "Delete")
 					{

@@ -30,7 +30,7 @@ public class FootSteps : MonoBehaviour
 
         // Despite its name, isRunning true means no footstep is currently playing, so the next
         // movement calls Play.
-        isRunning = false;
+        isRunning = true;
     }
 
     void Update()
@@ -39,6 +39,8 @@ public class FootSteps : MonoBehaviour
         if (OpenInventory.menuNow == 1)
         {
             audioSource.Stop();
+            // The next movement after the menu closes plays the steps again.
+            isRunning = true;
         }
         else
         {
